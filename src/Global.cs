@@ -10,6 +10,8 @@ using Norremex.Communication;
 using Norremex.Controls;
 using Norremex.Converters;
 using Slider = Norremex.Controls.Slider;
+using ListBox = Norremex.Controls.ListBox;
+using ComboBox = Norremex.Controls.ComboBox;
 
 namespace Norremex
 {

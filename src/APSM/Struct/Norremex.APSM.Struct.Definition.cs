@@ -94,4 +94,24 @@ namespace Norremex.APSM.Struct
         Success,
         Failed
     }
+
+    /// <summary>
+    /// Recorded in byte 3 of a backup file's header.
+    /// </summary>
+    public enum DataType : byte
+    {
+        Parameter
+    }
+
+    /// <summary>
+    /// The result of Global.RecoverDatas.
+    /// </summary>
+    public enum FileRecoveryState
+    {
+        RecoverySuccess,
+        FileFormatFailed,
+        UnSupportedDevice,
+        UnSupportedVersion,
+        DataTypeFailed
+    }
 }

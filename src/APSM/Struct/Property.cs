@@ -17,6 +17,11 @@ namespace Norremex.APSM.Struct
         public readonly float maxValue;
         public readonly float zoom;
         public readonly float offset;
+        public Property(float minValue, float maxValue, float defaultValue, float zoom)
+            : this(minValue, maxValue, defaultValue, zoom, 0)
+        {
+        }
+
         public Property(float minValue, float maxValue, float defaultValue, float zoom, float offset)
         {
             this.value = defaultValue;

@@ -10,9 +10,9 @@ using System.Management; //EventArrivedEventHandler
 using System.IO;
 using Norremex.Communication;
 using Norremex.Converters;
-using Norremex.Text;
 using Norremex.Tools;
 using Norremex.APSM.Struct;
+using TransformConverter = Norremex.Converters.TransformConverter;
 
 
 namespace Norremex.APSM.Updator
