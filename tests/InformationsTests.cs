@@ -71,6 +71,14 @@ namespace Norremex.Tests
         }
 
         [Fact]
+        public void UsbIdHoldsOneWqlEscapedBackslash()
+        {
+            // Pasted into a WQL LIKE string, where \\ stands for the one backslash of the
+            // device's DeviceID (USB\VID_2A58&PID_00AA\...).
+            Assert.Equal(@"USB\\VID_2A58&PID_00AA", new Informations().UsbID[0]);
+        }
+
+        [Fact]
         public void RadioMappingSendsChannelsOneToFourteenInOrder()
         {
             Radio[] mapping = new Informations().RadioMapping;

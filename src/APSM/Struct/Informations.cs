@@ -10,7 +10,7 @@ namespace Norremex.APSM.Struct
     public class Informations : INotifyPropertyChanged
     {
         // 紀錄支援的USB ID；
-        private string[] usbID = new string[] { @"USB\\\\VID_2A58&PID_00AA"};
+        private string[] usbID = new string[] { "USB\\\\VID_2A58&PID_00AA"};
         /// <summary>
         /// 裝置分類代號
         /// </summary>

@@ -47,6 +47,7 @@ namespace Norremex.APSM.Updator
             // The progress bar is bound to UpdateState, so it shows only while an update runs.
             Global.setBinding(barUpdating, ProgressBar.VisibilityProperty, Global.UpdateInfo, "UpdateState", BindingMode.OneWay, new TransformConverter(UpdateState.Updating, Visibility.Visible, Visibility.Collapsed));
             Global.setBinding(barUpdating, ProgressBar.ValueProperty, Global.UpdateInfo, "StatePercent", BindingMode.OneWay);
+            Global.setBinding(txtStateText, TextBlock.TextProperty, Global.UpdateInfo, "StateText", BindingMode.OneWay);
 
             Global.setBinding(FwVersionPanel, DockPanel.VisibilityProperty, Global.Config, "OnConnected", BindingMode.OneWay, new VisibilityConverter(true));
             Global.setBinding(txtFwVersion, TextBlock.TextProperty, Global.Informations, "FwVersion", BindingMode.OneWay, new ToVersionConverter("V"));
