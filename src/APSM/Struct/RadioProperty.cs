@@ -6,7 +6,7 @@ namespace Norremex.APSM.Struct
     public class RadioProperty : Property
     {
         public RadioProperty(float minValue, float maxValue, float defaultValue, float zoom)
-            : base(minValue, maxValue, defaultValue, zoom, 0)
+            : base(minValue, maxValue, defaultValue, zoom)
         {
         }
     }
