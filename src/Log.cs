@@ -50,8 +50,8 @@ namespace Norremex
                     Console.Write(msg);
                 }
 
-                // Output written later without choosing a colour appears in Black.
-                Console.ForegroundColor = ConsoleColor.Black;
+                // Output written later without choosing a colour appears in the console's own colour.
+                Console.ResetColor();
             }
 
         }

@@ -128,11 +128,10 @@ namespace Norremex.Communication
             {
                 return false;
             }
-            // A wrong length is only logged. An empty reply makes response[0] throw
-            // IndexOutOfRangeException.
             if (response.Length != 1)
             {
                 Log.ToConsole(LogMsgType.Error, "Return Data Length Failed : " + response.Length + " ; at Norremex.Gpro.CommunicationProcess.AskPacketSize");
+                return false;
             }
 
             if (response[0] == (byte)1)     //若設定值和device收到的一樣
@@ -153,11 +152,11 @@ namespace Norremex.Communication
             {
                 return -1;
             }
-            // A wrong length is only logged. A 0- or 1-byte reply makes ToInt16 throw, and -1 is
-            // the value returned for no reply.
+            // -1 is returned for no reply and for a reply of the wrong length.
             if (response.Length != 2)
             {
                 Log.ToConsole(LogMsgType.Error, "Return Data Length Failed : " + response.Length + " ; at Norremex.Gpro.CommunicationProcess.AskPacketSize");
+                return -1;
             }
 
             return BitConverter.ToInt16(response, 0);

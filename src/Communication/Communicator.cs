@@ -83,9 +83,12 @@ namespace Norremex.Communication
                                 }
                             }
                         }
+                        mo.Dispose();
                     }
                 }
             }
+            moc.Dispose();
+            mos.Dispose();
 
             return comms.ToArray();
         }
@@ -152,6 +155,8 @@ namespace Norremex.Communication
             set
             {
                 Comport.PortName = value;
+                // The removal watcher follows the new port name.
+                ((WqlEventQuery)removal.Query).Condition = "TargetInstance ISA 'Win32_PnPEntity' AND TargetInstance.Name LIKE '%(" + value + ")'";
             }
         }
 
@@ -209,10 +214,8 @@ namespace Norremex.Communication
             {
                 if(this.Comport != null &&this.Comport.IsOpen)
                 {
+                    // Comport is kept, so a closed Communicator can be opened again.
                     this.Comport.Close();
-                    // After this, Comport is null: IsOpen, PortName, Open and CMD will throw
-                    // NullReferenceException, so a closed Communicator cannot be reopened.
-                    this.Comport = null;
                     Log.ToConsole(LogMsgType.Normal, "***** 關閉comport完成 *****");
                 }
                 else

@@ -61,13 +61,12 @@ namespace Norremex.Controls
 
         public static readonly DependencyProperty ReplaceProperty = DependencyProperty.Register("Replace", typeof(bool), typeof(NumericBox));
         /// <summary>
-        /// The registered name is "DecimalPro", not "DecimalPlaces", and likewise "MaxPro" and
-        /// "MinPro" below. These three have no metadata, so they default to 0. Maximum and Minimum
-        /// both at 0 means TextCheck applies no range limit.
+        /// These three have no metadata, so they default to 0. Maximum and Minimum both at 0 means
+        /// TextCheck applies no range limit.
         /// </summary>
-        public static readonly DependencyProperty DecimalProperty = DependencyProperty.Register("DecimalPro", typeof(UInt16), typeof(NumericBox));
-        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("MaxPro", typeof(decimal), typeof(NumericBox));
-        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("MinPro", typeof(decimal), typeof(NumericBox));
+        public static readonly DependencyProperty DecimalProperty = DependencyProperty.Register("DecimalPlaces", typeof(UInt16), typeof(NumericBox));
+        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(decimal), typeof(NumericBox));
+        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(decimal), typeof(NumericBox));
         /// <summary>
         /// Value starts at 0. It is the only property whose change is pushed back into Text.
         /// </summary>
@@ -115,15 +114,18 @@ namespace Norremex.Controls
             // With the input method off, keystrokes reach OnKeyDown as plain digit and symbol keys
             // that the filter there can judge.
             System.Windows.Input.InputMethod.SetIsInputMethodEnabled(this, false);
+            // n counts the text changes since the box got focus.
+            n = 0;
         }
         protected override void OnTextChanged(TextChangedEventArgs e)
         {
+            base.OnTextChanged(e);
             n++;
             string s = Text;
             decimal d = Value;
          
                     // Text that does not parse, including an empty box, is cleared and Value
-                    // becomes 0.
+                    // becomes 0. A lone minus sign is kept, so a negative number can be typed.
                     try
                     {
                         d = Convert.ToDecimal(s);
@@ -131,7 +133,7 @@ namespace Norremex.Controls
                     catch
                     {
                         d = (decimal)0;
-                        s = "";
+                        if (s != "-") s = "";
                     }
                     if (Value != d)
                     {
@@ -145,14 +147,17 @@ namespace Norremex.Controls
         }
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            // In Replace mode a digit first selects all text, so it replaces the whole value.
-            // Every other key is swallowed.
+            // Tab, Backspace, Delete and the arrow keys keep their usual focus and editing work.
+            if (e.Key == Key.Tab || e.Key == Key.Back || e.Key == Key.Delete || (e.Key >= Key.Left && e.Key <= Key.Down)) return;
+            // In Replace mode the first digit after the box gets focus selects all text, so it
+            // replaces the whole value, and later digits are added to it. Every other key is
+            // swallowed.
             if (Replace)
             {
          
                 if ((e.Key >= Key.D0 && e.Key <= Key.D9) || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9))
                     {
-                        this.SelectAll();
+                        if (n == 0) this.SelectAll();
                         e.Handled = false;
                         return;
                     }
@@ -243,8 +248,8 @@ namespace Norremex.Controls
                         }
                     }
                 }
-                // Any key not accepted above is swallowed, including digits past the decimal
-                // limit.
+                // Any other key not accepted above is swallowed, including digits past the
+                // decimal limit.
                 e.Handled = true;
                 return;
         }
@@ -263,12 +268,13 @@ namespace Norremex.Controls
                     res = Math.Round(res, DecimalPlaces);
                 }
                 // Both limits at their default of 0 means no clamping. Otherwise, with Minimum 0
-                // and Maximum 100, 150 becomes 100 and -5 becomes 0.
+                // and Maximum 100, 150 becomes 100 and -5 becomes 0. A Maximum below Minimum, such
+                // as the default 0 with only a positive Minimum set, sets no upper limit.
                 if ((Minimum != 0) || (Maximum != 0))
                 {
                     if (res < Minimum)
                         res = Minimum;
-                    else if (res > Maximum)
+                    else if (res > Maximum && Maximum >= Minimum)
                         res = Maximum;
                 }
 

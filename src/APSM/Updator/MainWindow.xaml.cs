@@ -23,8 +23,8 @@ namespace Norremex.APSM.Updator
     public partial class MainWindow : Window
     {
         /// <summary>
-        /// Replaced by every search that opens a port, and closed when the connection is lost or
-        /// fails verification.
+        /// Replaced by every search that finds a port, after the previous one is closed, and closed
+        /// when the connection is lost or fails verification.
         /// </summary>
         private Communicator comm;
         /// <summary>
@@ -121,6 +121,9 @@ namespace Norremex.APSM.Updator
         /// </summary>
         public void SearchDeviceTimer_Tick(object sender, EventArgs e)
         {
+            // UpdatingThread searches for the restarting device itself, so the timer waits until
+            // the update has ended.
+            if (Global.UpdateInfo.UpdateState == UpdateState.Updating) return;
             if (ConnState == true) {
                 Log.ToConsole(Norremex.Tools.LogMsgType.Incoming, "搜尋到裝置並連接成功");
                 if (InformationVerify()){
@@ -162,7 +165,8 @@ namespace Norremex.APSM.Updator
 
         /// <summary>
         /// Given to Communicator as its connection-lost callback and also called from DeviceRemove.
-        /// It always closes the port and restarts the search.
+        /// It always closes the port and restarts the search; during an update the update's state
+        /// is kept, and the search waits until the update has ended.
         /// </summary>
         public void loseConnected()
         {
@@ -170,7 +174,8 @@ namespace Norremex.APSM.Updator
             if(Global.Config.OnConnected) Global.Config.OnConnected = false;
             else Log.ToConsole(Norremex.Tools.LogMsgType.Error, "明明就沒有連線，多餘的執行loseConnected ? ");
             if (comm != null) comm.Close();
-            SearchProcess();
+            if (Global.UpdateInfo.UpdateState == UpdateState.Updating) SearchStart();
+            else SearchProcess();
         }
 
         public void SearchProcess()
@@ -214,8 +219,7 @@ namespace Norremex.APSM.Updator
             SerialDevice[] serial = Communicator.findSerialDevices(Global.Informations.UsbID);
             stopwatch.Stop();
             Log.ToConsole(Norremex.Tools.LogMsgType.Warning, "搜尋時間 : " + stopwatch.Elapsed.TotalMilliseconds.ToString());
-            // Only a missing device clears ConnState. A port that fails to open leaves it as it
-            // was.
+            // A missing device or a port that fails to open clears ConnState.
             if (serial.Length <= 0)
             {
                 ConnState = false;
@@ -224,11 +228,13 @@ namespace Norremex.APSM.Updator
             }
 
             //電腦有插USB - UART 的轉換器
+            if (comm != null) comm.Close();
             comm = new Communicator(serial[0].PortName, loseConnected, DeviceRemove); //Visual中使用DEBUG持續斷點會不穩定
             bool Open = comm.Open();
             if (!(Open))
             {
                 Log.ToConsole(Norremex.Tools.LogMsgType.Error, "有裝置卻無法開啟 COM Port");
+                ConnState = false;
                 return;
             }
 
@@ -286,11 +292,22 @@ namespace Norremex.APSM.Updator
 
             //[步驟1] 設定檔案大小
             Global.UpdateInfo.StateText = "Updating...";
-            if (Global.commProcess.SetBinarySize(binarySize) == false) return;
+            if (Global.commProcess.SetBinarySize(binarySize) == false)
+            {
+                Global.UpdateInfo.UpdateState = UpdateState.Failed;
+                Global.UpdateInfo.StateText = "Update Failed";
+                return;
+            }
             Global.UpdateInfo.StatePercent = 10;
 
             //[步驟2] 傳送二進制檔
             short packetSize = Global.commProcess.AskPacketSize();
+            if (packetSize <= 0)
+            {
+                Global.UpdateInfo.UpdateState = UpdateState.Failed;
+                Global.UpdateInfo.StateText = "Update Failed";
+                return;
+            }
             // Logging is switched off for the packet loop and switched back on both on failure and
             // after the last packet.
             Log.LogState = false;
