@@ -248,8 +248,8 @@ namespace Norremex.Controls
                         }
                     }
                 }
-                // Any other key not accepted above is swallowed, including digits past the
-                // decimal limit.
+                // Any key not accepted above is swallowed, including digits past the decimal
+                // limit.
                 e.Handled = true;
                 return;
         }
