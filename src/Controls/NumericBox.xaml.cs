@@ -168,7 +168,10 @@ namespace Norremex.Controls
                 // 判斷有無輸入小數點
                 int DecimalPlace = Text.IndexOf('.');
                 // 數字輸入
-                if ((e.Key >= Key.D0 && e.Key <= Key.D9) || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9))
+                // A zero before the point, or with no point yet, goes to the leading-zero guard
+                // below; a zero after the point is counted here against DecimalPlaces.
+                if ((e.Key >= Key.D1 && e.Key <= Key.D9) || (e.Key >= Key.NumPad1 && e.Key <= Key.NumPad9)
+                    || ((e.Key == Key.D0 || e.Key == Key.NumPad0) && DecimalPlace != -1 && SelectionStart > DecimalPlace))
                 {
                     // 依當前輸入鍵判斷數字
                     if (DecimalPlace != -1 && SelectionStart > DecimalPlace)
@@ -186,7 +189,7 @@ namespace Norremex.Controls
                     else
                     // 整數
                     {
-                        // Digits before the point, or with no point yet, are always let through.
+                        // Other digits before the point, or with no point yet, are always let through.
                         e.Handled = false;
                         return;
                     }
