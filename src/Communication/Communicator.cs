@@ -7,9 +7,9 @@ namespace Norremex.Communication
 {
     /// <summary>
     /// Owns one serial port plus a WMI watcher for that port's removal; the watcher runs only
-    /// between a successful Open and the next Close.
+    /// between a successful Open and the next Close, and Dispose releases it for good.
     /// </summary>
-    class Communicator
+    class Communicator : IDisposable
     {
         private SerialPort Comport = new SerialPort();
         public delegate void CommunicatorDelegateDefine();
@@ -247,6 +247,16 @@ namespace Norremex.Communication
                     Log.ToConsole(LogMsgType.Error, "停用偵測裝置移除事件失敗: " + e.InnerException + e.Message);
                 }
             }
+        }
+
+        /// <summary>
+        /// Closes the port and releases the removal watcher and its handler; the object cannot be
+        /// opened again after this.
+        /// </summary>
+        public void Dispose()
+        {
+            Close();
+            removal.Dispose();
         }
 
         /// <summary>

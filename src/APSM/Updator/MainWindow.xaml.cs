@@ -228,7 +228,7 @@ namespace Norremex.APSM.Updator
             }
 
             //電腦有插USB - UART 的轉換器
-            if (comm != null) comm.Close();
+            if (comm != null) comm.Dispose();
             comm = new Communicator(serial[0].PortName, loseConnected, DeviceRemove); //Visual中使用DEBUG持續斷點會不穩定
             bool Open = comm.Open();
             if (!(Open))
