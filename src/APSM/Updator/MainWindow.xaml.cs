@@ -23,7 +23,7 @@ namespace Norremex.APSM.Updator
     public partial class MainWindow : Window
     {
         /// <summary>
-        /// Replaced by every search that finds a port, after the previous one is closed, and closed
+        /// Replaced by every search that finds a port, after the previous one is disposed, and closed
         /// when the connection is lost or fails verification.
         /// </summary>
         private Communicator comm;
